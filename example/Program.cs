@@ -35,10 +35,10 @@ project.DirectoryInfo.ProjectDirectory = "example";
 for (decimal m = 1000; m < 1300; m += 10)
 {
     var k = (m - 1000) / 10;
-    project.SrcIRITable.DataList.Add(new UnitDataItem { BeginMileage = m, EndMileage = m, Values = new[] { 1.5M + k % 7 * 0.3M } });
-    project.SrcRUTTable.DataList.Add(new UnitDataItem { BeginMileage = m, EndMileage = m, Values = new[] { 4M + k % 5 } });
-    project.SrcMTDTable.DataList.Add(new UnitDataItem { BeginMileage = m, EndMileage = m, Values = new[] { 0.6M + k % 3 * 0.1M, 0.7M + k % 4 * 0.05M } });
-    project.SrcBUMPTable.DataList.Add(new UnitDataItem { BeginMileage = m, EndMileage = m, Values = new[] { k * 7 % 95M } });
+    project.SrcIRITable.DataList.Add(Sample(m, 1.5M + k % 7 * 0.3M));
+    project.SrcRUTTable.DataList.Add(Sample(m, 4M + k % 5));
+    project.SrcMTDTable.DataList.Add(Sample(m, 0.6M + k % 3 * 0.1M, 0.7M + k % 4 * 0.05M));
+    project.SrcBUMPTable.DataList.Add(Sample(m, k * 7 % 95M));
 }
 project.DiseaseList.AddRange(new[]
 {
@@ -67,3 +67,8 @@ foreach (var unit in table.AssessUnitList)
 }
 Console.WriteLine(ok ? "The run succeeded." : "The run failed: see " + Path.GetFullPath(PMUtils.Utils.LogHelper.LogFileName));
 return ok ? 0 : 1;
+
+static UnitDataItem Sample(decimal mileage, params decimal[] values)
+{
+    return new UnitDataItem { BeginMileage = mileage, EndMileage = mileage, Values = values };
+}
