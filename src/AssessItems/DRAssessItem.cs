@@ -143,10 +143,11 @@ namespace PMUtils.AssessItems.AssessItems
 
 
 
-                                // Strict overlap test: a distress that only touches the span at
-                                // one end, such as one ending at 1000 when the span starts at
-                                // 1000, is left out.
-                                if (minBeginMileage < diseaseEndMileage &&
+                                // Overlap test: a distress that only touches the span at its
+                                // end is left out; one ending where the span starts is kept, as
+                                // a point distress there lies in the first unit (DoUnit weighs a
+                                // longer one 0).
+                                if (minBeginMileage <= diseaseEndMileage &&
                                     diseaseBeginMileage < maxBeginMileage)
                                 {
                                     var dcollector = new ExprDataBaseCollector();
@@ -174,7 +175,7 @@ namespace PMUtils.AssessItems.AssessItems
                                 var diseaseBeginMileage = Math.Min(d.BeginMileage, d.EndMileage);
                                 var diseaseEndMileage = Math.Max(d.BeginMileage, d.EndMileage);
 
-                                if (minBeginMileage < diseaseEndMileage &&
+                                if (minBeginMileage <= diseaseEndMileage &&
                                     diseaseBeginMileage < maxBeginMileage)
                                 {
                                     diseases.Add(d);

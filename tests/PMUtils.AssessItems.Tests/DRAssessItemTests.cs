@@ -59,15 +59,16 @@ namespace PMUtils.AssessItems.Tests
         {
             var args = Road.Args();
             args.Project.EndMileage = 1500;
+            var atStart = Road.Disease(1000, 1000, 10);
             var inside = Road.Disease(1290, 1310, 10);
-            args.Project.DiseaseList.AddRange(new[] { inside, Road.Disease(1300, 1400, 10), Road.Disease(1450, 1450, 10) });
+            args.Project.DiseaseList.AddRange(new[] { atStart, inside, Road.Disease(1300, 1400, 10), Road.Disease(1450, 1450, 10) });
             var item = new DRAssessItem();
             item.Infos.Add(new DRAssessDiseaseInfo());
 
             Assert.True(item.DoPre(args));
 
             // The rows of the infos stand under key 0 (AssessProjectShareDataId.DRAssessItem1).
-            Assert.Equal(new[] { inside }, ((Disease[][])args.ProjectShareData.IntObjectDict[0])[0]);
+            Assert.Equal(new[] { atStart, inside }, ((Disease[][])args.ProjectShareData.IntObjectDict[0])[0]);
         }
 
         [Fact]
