@@ -543,31 +543,31 @@ namespace PMUtils.AssessItems.AssessItems
             {
                 // The survey lists are taken from ProjectShareData at keys -1 to -7 as arrays
                 // indexed by UnitIndex, which assumes that array is aligned with the unit order.
-                _regActionList.Add((a, b) => { b.RegisterVariable(v_IRIList, ((List<UnitDataItem>[])a.ProjectShareData.IntObjectDict[-1])[a.UnitIndex]); });
+                _regActionList.Add((a, b) => { b.RegisterVariable(v_IRIList, ((List<UnitDataItem>[])a.ProjectShareData.IntObjectDict[AssessProjectShareDataId.IRIList])[a.UnitIndex]); });
             }
             if (v_RUTList != null)
             {
-                _regActionList.Add((a, b) => { b.RegisterVariable(v_RUTList, ((List<UnitDataItem>[])a.ProjectShareData.IntObjectDict[-2])[a.UnitIndex]); });
+                _regActionList.Add((a, b) => { b.RegisterVariable(v_RUTList, ((List<UnitDataItem>[])a.ProjectShareData.IntObjectDict[AssessProjectShareDataId.RUTList])[a.UnitIndex]); });
             }
             if (v_BUMPList != null)
             {
-                _regActionList.Add((a, b) => { b.RegisterVariable(v_BUMPList, ((List<UnitDataItem>[])a.ProjectShareData.IntObjectDict[-3])[a.UnitIndex]); });
+                _regActionList.Add((a, b) => { b.RegisterVariable(v_BUMPList, ((List<UnitDataItem>[])a.ProjectShareData.IntObjectDict[AssessProjectShareDataId.BUMPList])[a.UnitIndex]); });
             }
             if (v_MTDList != null)
             {
-                _regActionList.Add((a, b) => { b.RegisterVariable(v_MTDList, ((List<UnitDataItem>[])a.ProjectShareData.IntObjectDict[-4])[a.UnitIndex]); });
+                _regActionList.Add((a, b) => { b.RegisterVariable(v_MTDList, ((List<UnitDataItem>[])a.ProjectShareData.IntObjectDict[AssessProjectShareDataId.MTDList])[a.UnitIndex]); });
             }
             if (v_DiseaseList != null)
             {
-                _regActionList.Add((a, b) => { b.RegisterVariable(v_DiseaseList, ((List<UnitDataItem>[])a.ProjectShareData.IntObjectDict[-5])[a.UnitIndex]); });
+                _regActionList.Add((a, b) => { b.RegisterVariable(v_DiseaseList, ((List<UnitDataItem>[])a.ProjectShareData.IntObjectDict[AssessProjectShareDataId.DiseaseList])[a.UnitIndex]); });
             }
             if (v_LandscapeDiseaseList != null)
             {
-                _regActionList.Add((a, b) => { b.RegisterVariable(v_LandscapeDiseaseList, ((List<UnitDataItem>[])a.ProjectShareData.IntObjectDict[-6])[a.UnitIndex]); });
+                _regActionList.Add((a, b) => { b.RegisterVariable(v_LandscapeDiseaseList, ((List<UnitDataItem>[])a.ProjectShareData.IntObjectDict[AssessProjectShareDataId.LandscapeDiseaseList])[a.UnitIndex]); });
             }
             if (v_GPSList != null)
             {
-                _regActionList.Add((a, b) => { b.RegisterVariable(v_GPSList, ((List<UnitDataItem>[])a.ProjectShareData.IntObjectDict[-7])[a.UnitIndex]); });
+                _regActionList.Add((a, b) => { b.RegisterVariable(v_GPSList, ((List<UnitDataItem>[])a.ProjectShareData.IntObjectDict[AssessProjectShareDataId.GPSList])[a.UnitIndex]); });
             }
         }
 

@@ -35,9 +35,9 @@ namespace PMUtils.AssessItems.AssessItems
                     IRICalcMode iri = args.AssessParameter != null ? args.AssessParameter.IRICalcMode : IRICalcMode.Mode0;
                     unitIRIList = srcIRITable.CalcUnitIRI(args.AssessTable.AssessUnitList, iri, _outputIndicatorDefinition.DefaultValue);
                 }
-                // Shared per project under key 8 so DoUnit can index by UnitIndex; DoPost removes
-                // it.
-                args.ProjectShareData.IntObjectDict[8] = unitIRIList;
+                // Shared per project under IRIAssessItem1 so DoUnit can index by UnitIndex; DoPost
+                // removes it.
+                args.ProjectShareData.IntObjectDict[AssessProjectShareDataId.IRIAssessItem1] = unitIRIList;
                 return true;
             }
             catch (Exception ex)
@@ -50,7 +50,7 @@ namespace PMUtils.AssessItems.AssessItems
         {
             try
             {
-                var  unitIRIList= args.ProjectShareData.IntObjectDict[8] as List<Tup<AssessUnit, decimal>>;
+                var  unitIRIList= args.ProjectShareData.IntObjectDict[AssessProjectShareDataId.IRIAssessItem1] as List<Tup<AssessUnit, decimal>>;
                 if (unitIRIList == null)
                 {
                     return false;
@@ -75,7 +75,7 @@ namespace PMUtils.AssessItems.AssessItems
             {
                 // Remove does not throw when the key is missing, so this also succeeds after a
                 // failed DoPre.
-                args.ProjectShareData.IntObjectDict.Remove(8);
+                args.ProjectShareData.IntObjectDict.Remove(AssessProjectShareDataId.IRIAssessItem1);
                 return true;
             }
             catch (Exception ex)
