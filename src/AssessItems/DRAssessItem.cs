@@ -81,14 +81,14 @@ namespace PMUtils.AssessItems.AssessItems
                     var unitBeginMileage = unit.BeginMileage;
 
 
-                    var unitEndMileage1 = args
+                    var unitEndMileage = args
                         .AssessTable
                         .AssessUnitList.Last().EndMileage;
 
                     // The span is normalised with Min and Max, so survey direction does not
                     // matter; the same is done for the project and for each distress.
-                    var minBeginMileage = Math.Min(unitBeginMileage, unitEndMileage1);
-                    var maxBeginMileage = Math.Max(unitBeginMileage, unitEndMileage1);
+                    var minUnitMileage = Math.Min(unitBeginMileage, unitEndMileage);
+                    var maxUnitMileage = Math.Max(unitBeginMileage, unitEndMileage);
 
                     var projectBeginMileage = Math.Min(args.Project.BeginMileage, args.Project.EndMileage);
                     var projectEndMileage = Math.Max(args.Project.BeginMileage, args.Project.EndMileage);
@@ -98,7 +98,7 @@ namespace PMUtils.AssessItems.AssessItems
 
                     // When the units cover the whole project, every distress is taken without a
                     // range test.
-                    if (minBeginMileage == projectBeginMileage && maxBeginMileage == projectEndMileage)
+                    if (minUnitMileage == projectBeginMileage && maxUnitMileage == projectEndMileage)
                     {
                         if (_filterDiseaseExpr != null)
                         {
@@ -147,8 +147,8 @@ namespace PMUtils.AssessItems.AssessItems
                                 // end is left out; one ending where the span starts is kept, as
                                 // a point distress there lies in the first unit (DoUnit weighs a
                                 // longer one 0).
-                                if (minBeginMileage <= diseaseEndMileage &&
-                                    diseaseBeginMileage < maxBeginMileage)
+                                if (minUnitMileage <= diseaseEndMileage &&
+                                    diseaseBeginMileage < maxUnitMileage)
                                 {
                                     var dcollector = new ExprDataBaseCollector();
                                     dcollector.RegisterVariable("Disease", d);
@@ -175,8 +175,8 @@ namespace PMUtils.AssessItems.AssessItems
                                 var diseaseBeginMileage = Math.Min(d.BeginMileage, d.EndMileage);
                                 var diseaseEndMileage = Math.Max(d.BeginMileage, d.EndMileage);
 
-                                if (minBeginMileage <= diseaseEndMileage &&
-                                    diseaseBeginMileage < maxBeginMileage)
+                                if (minUnitMileage <= diseaseEndMileage &&
+                                    diseaseBeginMileage < maxUnitMileage)
                                 {
                                     diseases.Add(d);
                                 }
@@ -272,8 +272,8 @@ namespace PMUtils.AssessItems.AssessItems
 
                         // A zero weight means the distress lies outside this unit, so the distress
                         // is skipped before any expression is evaluated.
-                        var MileageWeight = unit.CalcEquallySpacedWeight(d);
-                        if (MileageWeight == 0)
+                        var mileageWeight = unit.CalcEquallySpacedWeight(d);
+                        if (mileageWeight == 0)
                         {
                             continue;
 
@@ -290,7 +290,7 @@ namespace PMUtils.AssessItems.AssessItems
                             dcollector.RegisterVariable("LevelDes", d.LevelDes);
                             dcollector.RegisterVariable("Length", d.Length);
                             dcollector.RegisterVariable("Area", d.Area);
-                            dcollector.RegisterVariable("MileageWeight", MileageWeight);
+                            dcollector.RegisterVariable("MileageWeight", mileageWeight);
 
                             decimal weight, diseaseMeter, value;
 
@@ -340,7 +340,7 @@ namespace PMUtils.AssessItems.AssessItems
                             {
                                 // Default damaged area is the distress area scaled by the part
                                 // lying in the unit; for example, area 6 at weight 0.5 gives 3.
-                                diseaseMeter = MileageWeight * d.Area;
+                                diseaseMeter = mileageWeight * d.Area;
 
                             }
 
@@ -355,7 +355,7 @@ namespace PMUtils.AssessItems.AssessItems
                         }
                         else
                         {
-                            var reduceValue = MileageWeight * d.Area;
+                            var reduceValue = mileageWeight * d.Area;
 
                             unitMeter += reduceValue;
 
@@ -369,10 +369,10 @@ namespace PMUtils.AssessItems.AssessItems
 
                 // Width times the absolute length, so the result does not depend on direction.
                 // Example: 3.75 wide over 100 gives 375; a damaged area of 15 gives 4 percent.
-                var PavementAssessArea = unit.PavementWidth * Math.Abs(unit.EndMileage - unit.BeginMileage);
+                var pavementAssessArea = unit.PavementWidth * Math.Abs(unit.EndMileage - unit.BeginMileage);
                 // A zero area gives 0 instead of dividing by zero, and the result is capped at 100
                 // when weights push the damaged area above the pavement area.
-                var value1 = PavementAssessArea != 0 ? Math.Min(unitMeter * 100 / PavementAssessArea, 100) : 0;
+                var value1 = pavementAssessArea != 0 ? Math.Min(unitMeter * 100 / pavementAssessArea, 100) : 0;
 
                 unit.IndicatorDict[_outputIndicatorDefinition] = value1;
                 return true;

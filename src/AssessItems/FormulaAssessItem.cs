@@ -68,7 +68,7 @@ namespace PMUtils.AssessItems.AssessItems
         /// <summary>
         /// 依赖的变量名与指标定义的键值对
         /// </summary>
-        protected List<Tup<string, IndicatorDefinition>> _verIndicatorList = new List<Tup<string, IndicatorDefinition>>();
+        protected List<Tup<string, IndicatorDefinition>> _varIndicatorList = new List<Tup<string, IndicatorDefinition>>();
         /// <summary>
         /// 预置变量注册函数列表
         /// </summary>
@@ -90,7 +90,7 @@ namespace PMUtils.AssessItems.AssessItems
         {
             // Distinct keeps one entry per indicator when several variable spellings map to the
             // same indicator.
-            return _verIndicatorList.Select(t => t.Item2).Distinct().ToList();
+            return _varIndicatorList.Select(t => t.Item2).Distinct().ToList();
         }
 
         /// <summary>
@@ -240,12 +240,12 @@ namespace PMUtils.AssessItems.AssessItems
                 {
                     regAction(args, dataCollector);
                 }
-                foreach (var verIndicator in _verIndicatorList)
+                foreach (var varIndicator in _varIndicatorList)
                 {
                     // The indexer throws KeyNotFoundException if the referenced indicator has not
                     // yet been computed for this unit; the catch below logs it and the unit fails.
-                    var value = assessUnit.IndicatorDict[verIndicator.Item2];
-                    dataCollector.RegisterVariable(verIndicator.Item1, value);
+                    var value = assessUnit.IndicatorDict[varIndicator.Item2];
+                    dataCollector.RegisterVariable(varIndicator.Item1, value);
                 }
                 var result = new ExprExecuteRelated(_expr, dataCollector).Eval();
                 // Only a normal status with a numeric result is stored; any other status or a
@@ -287,7 +287,7 @@ namespace PMUtils.AssessItems.AssessItems
                 var indicatorDefinition = FindIndicatorByVariableName(matchTemplate, externalVariableName);
                 if (indicatorDefinition != null)
                 {
-                    _verIndicatorList.Add(new Tup<string, IndicatorDefinition>(externalVariableName, indicatorDefinition));
+                    _varIndicatorList.Add(new Tup<string, IndicatorDefinition>(externalVariableName, indicatorDefinition));
                 }
                 else
                 {

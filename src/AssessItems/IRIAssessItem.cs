@@ -32,8 +32,8 @@ namespace PMUtils.AssessItems.AssessItems
                 if (srcIRITable != null)
                 {
                     // Without assessment parameters, Mode0 is used.
-                    IRICalcMode iri = args.AssessParameter != null ? args.AssessParameter.IRICalcMode : IRICalcMode.Mode0;
-                    unitIRIList = srcIRITable.CalcUnitIRI(args.AssessTable.AssessUnitList, iri, _outputIndicatorDefinition.DefaultValue);
+                    IRICalcMode mode = args.AssessParameter != null ? args.AssessParameter.IRICalcMode : IRICalcMode.Mode0;
+                    unitIRIList = srcIRITable.CalcUnitIRI(args.AssessTable.AssessUnitList, mode, _outputIndicatorDefinition.DefaultValue);
                 }
                 // Shared per project under IRIAssessItem1 so DoUnit can index by UnitIndex; DoPost
                 // removes it.

@@ -44,15 +44,15 @@ namespace PMUtils.AssessItems.AssessItems
             {
 
                 List<Tup<AssessUnit, decimal[]>> outputList = null;
-                var unitMPDList = args.Project.SrcMTDTable;
-                if (unitMPDList != null)
+                var srcMTDTable = args.Project.SrcMTDTable;
+                if (srcMTDTable != null)
                 {
                     // Without an assessment parameter the calculation falls back to M1REXtremum
                     // mode.
                     var mode = args.AssessParameter?.MTDCalcMode ?? MTDCalcMode.M1REXtremum;
                     // Each indicator's DefaultValue is passed in, so the calculation can use it
                     // where a unit has no value of its own.
-                    outputList = unitMPDList.CalcUnitMTDValueLRM(args.AssessTable.AssessUnitList, mode, _outputMPDlIndicatorDefinition.DefaultValue,
+                    outputList = srcMTDTable.CalcUnitMTDValueLRM(args.AssessTable.AssessUnitList, mode, _outputMPDlIndicatorDefinition.DefaultValue,
                         _outputMPDrIndicatorDefinition.DefaultValue, _outputMPDcIndicatorDefinition.DefaultValue);
                 }
 

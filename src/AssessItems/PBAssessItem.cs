@@ -51,13 +51,13 @@ namespace PMUtils.AssessItems.AssessItems
             {
 
                 List<Tup<AssessUnit, List<decimal>>> outputList = null;
-                var unitIRIList = args.Project.SrcBUMPTable;
-                if (unitIRIList != null)
+                var srcBUMPTable = args.Project.SrcBUMPTable;
+                if (srcBUMPTable != null)
                 {
                     // Without an assessment parameter the bump statistics use M4DaulSideMTDMaxMin3
                     // mode.
                     var mode = args.AssessParameter?.BUMPCalcMode ?? BUMPCalcMode.M4DaulSideMTDMaxMin3;
-                    outputList = unitIRIList.StatisticsHeightDifference(args.AssessTable.AssessUnitList, mode, _statisticsSpacing);
+                    outputList = srcBUMPTable.StatisticsHeightDifference(args.AssessTable.AssessUnitList, mode, _statisticsSpacing);
                 }
 
                 args.ProjectShareData.IntObjectDict[AssessProjectShareDataId.PBAssessItem1] = outputList;
@@ -82,7 +82,7 @@ namespace PMUtils.AssessItems.AssessItems
                     return false;
                 }
 
-                var dlist=indexData[args.UnitIndex].Item2;
+                var heightDifferences=indexData[args.UnitIndex].Item2;
 
                 int pbValue1 = 0;
                 int pbValue2 = 0;
@@ -95,7 +95,7 @@ namespace PMUtils.AssessItems.AssessItems
                 // Each value falls into at most one class: classes are tried from highest to
                 // lowest, and a match on class 3 or 2 skips the lower checks. With no expressions
                 // set, 85 counts only in PB3, 60 only in PB2, 25 only in PB1, and 10 in none.
-                foreach (var d in dlist)
+                foreach (var d in heightDifferences)
                 {
                     // HD is registered again on the same collector for each value, so expressions
                     // see the current value, and Unit stays registered throughout.

@@ -32,12 +32,12 @@ namespace PMUtils.AssessItems.AssessItems
             {
 
                 List<Tup<AssessUnit, decimal>> outputList = null;
-                var unitIRIList = args.Project.SrcRUTTable;
-                if (unitIRIList != null)
+                var srcRUTTable = args.Project.SrcRUTTable;
+                if (srcRUTTable != null)
                 {
                     // Without an assessment parameter the rut calculation uses M1AVGAll mode.
                     var mode = args.AssessParameter?.RUTCalcMode ?? RUTCalcMode.M1AVGAll;
-                    outputList = unitIRIList.CalcUnitRUT(args.AssessTable.AssessUnitList, mode, _outputIndicatorDefinition.DefaultValue);
+                    outputList = srcRUTTable.CalcUnitRUT(args.AssessTable.AssessUnitList, mode, _outputIndicatorDefinition.DefaultValue);
                 }
 
                 // Null is stored when there is no rut table, which makes DoUnit report failure for

@@ -45,11 +45,11 @@ namespace PMUtils.AssessItems.Serialization.AssessItems
 
             // The Infos element is taken as present; each child is loaded through its own
             // registered serializer and cast, so every child must be a disease info node.
-            XmlNode node2 = GetXmlNode(node, NODE_INFOS);
+            XmlNode infosNode = GetXmlNode(node, NODE_INFOS);
             // Children are appended in document order, adding to whatever Infos already holds.
-            foreach (XmlNode node3 in node2.ChildNodes)
+            foreach (XmlNode infoNode in infosNode.ChildNodes)
             {
-                DRAssessDiseaseInfo info = (DRAssessDiseaseInfo)LoadObject(node3);
+                DRAssessDiseaseInfo info = (DRAssessDiseaseInfo)LoadObject(infoNode);
                 item.Infos.Add(info);
             }
         }
@@ -62,10 +62,10 @@ namespace PMUtils.AssessItems.Serialization.AssessItems
             SaveString(node, NODE_FILTER_DISEASE_EXPR, expr);
             // One Infos element is always written, even when the list is empty, so reloading finds
             // it.
-            XmlNode node2 = CreateXmlNode(node, NODE_INFOS);
+            XmlNode infosNode = CreateXmlNode(node, NODE_INFOS);
             foreach (var info in item.Infos)
             {
-                SaveObject(node2, info);
+                SaveObject(infosNode, info);
             }
         }
     }

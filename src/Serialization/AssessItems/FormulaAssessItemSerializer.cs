@@ -36,10 +36,10 @@ namespace PMUtils.AssessItems.Serialization.AssessItems
         {
             base.DoLoad(node, value);
             FormulaAssessItem item = (FormulaAssessItem)value;
-            XmlNode node2 = GetXmlNode(node, NODE_OUTPUT_INDICATOR_DEFINITION);
+            XmlNode indicatorNode = GetXmlNode(node, NODE_OUTPUT_INDICATOR_DEFINITION);
             // The indicator is read from the first child of its wrapper element, matching the
             // single object SaveObject writes there.
-            item.OutputIndicatorDefinition = (IndicatorDefinition)LoadObject(node2.FirstChild);
+            item.OutputIndicatorDefinition = (IndicatorDefinition)LoadObject(indicatorNode.FirstChild);
             var expr = LoadString(node, NODE_EXPR);
             // A blank expression leaves Expr unset rather than parsing an empty string.
             if (!string.IsNullOrWhiteSpace(expr))
@@ -54,8 +54,8 @@ namespace PMUtils.AssessItems.Serialization.AssessItems
             FormulaAssessItem item = (FormulaAssessItem)value;
             // The indicator goes inside its own wrapper element so it can be found by name when
             // loading.
-            XmlNode node2 = CreateXmlNode(node, NODE_OUTPUT_INDICATOR_DEFINITION);
-            SaveObject(node2, item.OutputIndicatorDefinition);
+            XmlNode indicatorNode = CreateXmlNode(node, NODE_OUTPUT_INDICATOR_DEFINITION);
+            SaveObject(indicatorNode, item.OutputIndicatorDefinition);
             var expr = item.Expr != null ? item.Expr.Expression : string.Empty;
             SaveString(node, NODE_EXPR, expr);
         }
