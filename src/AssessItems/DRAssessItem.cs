@@ -72,13 +72,7 @@ namespace PMUtils.AssessItems.AssessItems
                     // Uses the first and last units only, so the span covered by the units is
                     // assumed to run between them. First throws on an empty unit list, and the
                     // exception leads to a false return.
-                    var unit = args
-
-                          .AssessTable
-                          .AssessUnitList.First();
-
-
-                    var unitBeginMileage = unit.BeginMileage;
+                    var unitBeginMileage = args.AssessTable.AssessUnitList.First().BeginMileage;
 
 
                     var unitEndMileage = args
@@ -258,7 +252,7 @@ namespace PMUtils.AssessItems.AssessItems
 
                 var unit = args.AssessUnit;
 
-                var unitMeter = (decimal)0;
+                var unitMeter = 0M;
 
                 for (int i = 0; i < rowCount; i++)
                 {
@@ -292,7 +286,7 @@ namespace PMUtils.AssessItems.AssessItems
                             dcollector.RegisterVariable("Area", d.Area);
                             dcollector.RegisterVariable("MileageWeight", mileageWeight);
 
-                            decimal weight, diseaseMeter, value;
+                            decimal weight, diseaseMeter;
 
 
                             if (info.WeightExpr != null)
@@ -314,7 +308,7 @@ namespace PMUtils.AssessItems.AssessItems
                             }
                             else
                             {
-                                weight = (decimal)1.0;
+                                weight = 1M;
 
                             }
 
@@ -345,19 +339,13 @@ namespace PMUtils.AssessItems.AssessItems
                             }
 
 
-                            value = (diseaseMeter * weight);
-                           
-
-
-                            unitMeter += value;
+                            unitMeter += diseaseMeter * weight;
 
 
                         }
                         else
                         {
-                            var reduceValue = mileageWeight * d.Area;
-
-                            unitMeter += reduceValue;
+                            unitMeter += mileageWeight * d.Area;
 
                         }
 
@@ -372,9 +360,9 @@ namespace PMUtils.AssessItems.AssessItems
                 var pavementAssessArea = unit.PavementWidth * Math.Abs(unit.EndMileage - unit.BeginMileage);
                 // A zero area gives 0 instead of dividing by zero, and the result is capped at 100
                 // when weights push the damaged area above the pavement area.
-                var value1 = pavementAssessArea != 0 ? Math.Min(unitMeter * 100 / pavementAssessArea, 100) : 0;
+                var value = pavementAssessArea != 0 ? Math.Min(unitMeter * 100 / pavementAssessArea, 100) : 0;
 
-                unit.IndicatorDict[_outputIndicatorDefinition] = value1;
+                unit.IndicatorDict[_outputIndicatorDefinition] = value;
                 return true;
             }
             catch (Exception ex)
@@ -396,9 +384,7 @@ namespace PMUtils.AssessItems.AssessItems
 
         public override UnitDataItemListDefinition GetUnitDataItemListDefinition()
         {
-            var tUnitDataItemListDefinition = new UnitDataItemListDefinition();
-
-            return tUnitDataItemListDefinition;
+            return new UnitDataItemListDefinition();
         }
     }
 }

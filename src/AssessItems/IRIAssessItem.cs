@@ -57,8 +57,7 @@ namespace PMUtils.AssessItems.AssessItems
                 }
                 // Assumes the list is in the same order as AssessUnitList; an out-of-range index
                 // throws and is logged.
-                var tup = unitIRIList[args.UnitIndex];
-                decimal value = tup.Item2;
+                decimal value = unitIRIList[args.UnitIndex].Item2;
                 args.AssessUnit.IndicatorDict[_outputIndicatorDefinition] = value;
                 return true;
             }

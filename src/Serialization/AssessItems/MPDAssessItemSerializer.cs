@@ -35,13 +35,11 @@ namespace PMUtils.AssessItems.Serialization.AssessItems
         protected override void DoLoad(XmlNode node, object value)
         {
             base.DoLoad(node, value);
-            MPDAssessItem item = (MPDAssessItem)value;
         }
 
         protected override void DoSave(XmlNode node, object value)
         {
             base.DoSave(node, value);
-            MPDAssessItem item = (MPDAssessItem)value;
         }
     }
 }
